@@ -45,9 +45,9 @@ namespace CAS.Controllers
             u = db.Users.First(x => x.Id == bp.User_ID);
             u.Username = bp.Username;
             u.Password = bp.Password;
-            db.Entry(u).State = System.Data.EntityState.Modified;
+            db.Entry(u).State = EntityState.Modified;
             db.SaveChanges();
-            db.Entry(bp).State = System.Data.EntityState.Modified;
+            db.Entry(bp).State = EntityState.Modified;
             db.SaveChanges();
             return RedirectToAction("ViewBusinessUsers");
         }
@@ -84,9 +84,9 @@ namespace CAS.Controllers
             u = db.Users.First(x => x.Id == pp.User_ID);
             u.Username = pp.Username;
             u.Password = pp.Password;
-            db.Entry(u).State = System.Data.EntityState.Modified;
+            db.Entry(u).State = EntityState.Modified;
             db.SaveChanges();
-            db.Entry(pp).State = System.Data.EntityState.Modified;
+            db.Entry(pp).State = EntityState.Modified;
             db.SaveChanges();
             return RedirectToAction("ViewPublicUsers");
         }
@@ -199,7 +199,7 @@ namespace CAS.Controllers
         }
 
 
-        public ActionResult DeleteSelectedCat(string id)
+        public ActionResult DeleteSelectedCat(int id)
         {
             Database1Entities3 c = new Database1Entities3();
             Sub_Category sub = new Sub_Category();

@@ -1,0 +1,10 @@
+namespace CAS.Models
+{
+    public interface ICAS
+    {
+    }
+
+    public class CASRepository : ICAS
+    {
+    }
+}
