@@ -20,7 +20,7 @@ login() { landing Home/VerifyLogin -d "Username=$1&Password=$2"; }
 
 [[ $(get /) == *"<h2>Home</h2>"* ]]; ok "J1 start: / shows the home page"
 # J2
-for page in Home/AboutUs Home/OurWork Home/Contact Home/GoToRegistration Home/PostAd Home/Upload Home/ABC Shortcodes; do
+for page in Home/AboutUs Home/GoToLogin Home/OurWork Home/Contact Home/GoToRegistration Home/PostAd Home/Upload Home/ABC Shortcodes; do
     [[ $(get /) == *"\"/$page\""* && $(get $page) == "<h2>"* ]]; ok "J2 public page $page"
 done
 [[ $(landing Home/AddAdmin) == */Home/Index && $(landing Admin/AdminProfile) == */Admin ]]; ok "J2 AddAdmin and AdminProfile go to their Index"
@@ -38,7 +38,7 @@ get Home/Submit_Data "${fields[@]}" > /dev/null
 
 # J3, J7
 sql "insert into Users (Username, Password, Roll) values ('root', 'secret', 'Admin')"
-[[ $(login root secret) == */Admin/Index ]]; ok "J3 admin lands on Admin/Index"
+[[ $(get Home/GoToLogin) == *"action=\"/Home/VerifyLogin\""*"name=\"Password\""* && $(login root secret) == */Admin/Index ]]; ok "J3 admin lands on Admin/Index"
 [[ $(get Home/VerifyLogin -d "Username=root&Password=wrong") == *"Username and password is incorrect."* ]]; ok "J3 wrong password refused"
 [[ $(login bUsername bPassword) == */User/HomePage && $(get User/HomePage) == *"Welcome bUsername"* ]]; ok "J3 J7 user lands on a home page with their name"
 
