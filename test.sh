@@ -27,7 +27,7 @@ done
 
 # J4, J5, J6
 mapfile -t fields < <(form "Home/Business_Profile_Reg?mem=Gold" b)
-[[ $(get Home/Submit_Result "${fields[@]}" -o /dev/null -w '%{url_effective}') == */Home/GoToLogin ]]; ok "J4 registration ends on the log-in page"
+[[ $(landing Home/Submit_Result "${fields[@]}") == */Home/GoToLogin ]]; ok "J4 registration ends on the log-in page"
 [[ $(sql "select Roll from Users where Username='bUsername' and Password='bPassword'") == User &&
    $(sql "select User_ID, Membership, Roll, FName, Email, Org_Name, CardNo, ExpirationDate from Business_Profile where CreationDate like '%/%'") == "1|Gold|User|bFName|bEmail|bOrg_Name|bCardNo|bExpirationDate" ]]; ok "J4 business user stored"
 mapfile -t fields < <(form "Home/Public_Profile_Reg?mem=Free" p | sed 's/^Roll=User$/Roll=Admin/')
