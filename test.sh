@@ -23,7 +23,7 @@ login() { landing Home/VerifyLogin -d "Username=$1&Password=$2"; }
 for page in Home/AboutUs Home/GoToLogin Home/OurWork Home/Contact Home/GoToRegistration Home/PostAd Home/Upload Home/ABC Shortcodes; do
     [[ $(get /) == *"\"/$page\""* && $(get $page) == "<h2>"* ]]; ok "J2 public page $page"
 done
-[[ $(landing Home/AddAdmin) == */Home/Index && $(landing Admin/AdminProfile) == */Admin ]]; ok "J2 AddAdmin and AdminProfile go to their Index"
+[[ $(landing Home/AddAdmin) == */Home/Index ]]; ok "J2 AddAdmin goes to its Index"
 
 # J4, J5, J6
 mapfile -t fields < <(form "Home/Business_Profile_Reg?mem=Gold" b)
@@ -41,8 +41,11 @@ sql "insert into Users (Username, Password, Roll) values ('root', 'secret', 'Adm
 [[ $(get Home/GoToLogin) == *"action=\"/Home/VerifyLogin\""*"name=\"Password\""* && $(login root secret) == */Admin/Index ]]; ok "J3 admin lands on Admin/Index"
 [[ $(get Home/VerifyLogin -d "Username=root&Password=wrong") == *"Username and password is incorrect."* ]]; ok "J3 wrong password refused"
 [[ $(login bUsername bPassword) == */User/HomePage && $(get User/HomePage) == *"Welcome bUsername"* ]]; ok "J3 J7 user lands on a home page with their name"
+[[ $(curl -s $base/Admin/DeleteBusinessUser/1 -w '%{redirect_url}') == */Home/GoToLogin && $(landing Admin/DeleteBusinessUser/1) == */Home/GoToLogin &&
+   $(sql "select count(*) from Business_Profile") == 1 ]]; ok "J9 neither a visitor nor a user may delete users"
 
 # J8
+[[ $(login root secret) == */Admin/Index && $(landing Admin/AdminProfile) == */Admin ]]; ok "J2 J8 AdminProfile goes to its Index"
 for page in ViewBusinessUsers ViewPublicUsers ViewAllFeeds AddCategory ViewCategories DeleteCategory AccountSettings; do
     [[ $(get Admin/Index) == *"\"/Admin/$page\""* && $(get Admin/$page) == *"<h2>"* ]]; ok "J8 admin page $page"
 done
@@ -54,6 +57,7 @@ for kind in Business:B:b Public:P:p; do
     mapfile -t fields < <(form Admin/Edit${name}User/1 | sed "s/^Username=.*/Username=new$prefix/")
     get Admin/Edit${letter}User "${fields[@]}" > /dev/null
     [[ $(sql "select Username, Password from ${name}_Profile") == "new$prefix|${prefix}Password" && $(login new$prefix ${prefix}Password) == */User/HomePage ]]; ok "J9 J10 $name user edited with its Users row"
+    login root secret > /dev/null
     uid=$(sql "select User_ID from ${name}_Profile")
     get Admin/Delete${name}User/1 > /dev/null
     [[ $(sql "select count(*) from ${name}_Profile; select count(*) from Users where Id=$uid") == $'0\n0' ]]; ok "J9 J10 $name user deleted with its Users row"

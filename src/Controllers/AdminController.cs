@@ -12,7 +12,14 @@ namespace CAS.Controllers
 {
     public class AdminController : Controller
     {
-
+        protected override void OnActionExecuting(ActionExecutingContext filterContext)
+        {
+            User u = Session["u"] as User;
+            if (u == null || !(u.Roll == "Admin" || u.Roll == "admin"))
+            {
+                filterContext.Result = RedirectToAction("../Home/GoToLogin");
+            }
+        }
 
         public ActionResult Index()
         {

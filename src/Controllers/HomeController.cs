@@ -139,7 +139,7 @@ namespace CAS.Controllers
             ad.ExpirationDate = expDate;
             ad.Roll = role;
 
-            User u = DB.Users.Where(x => x.Username.Equals(user.Username) && x.Password.Equals(user.Password)).First();
+            User u = DB.Users.Where(x => x.Id == user.Id).First();
             if (u != null)
             {
                 ad.User_ID = u.Id;
@@ -215,7 +215,7 @@ namespace CAS.Controllers
             ad.Contact = Contact;
             ad.Roll = role;
 
-            User u = DB.Users.Where(x => x.Username.Equals(user.Username) && x.Password.Equals(user.Password)).First();
+            User u = DB.Users.Where(x => x.Id == user.Id).First();
             if (u != null)
             {
                 ad.User_ID = u.Id;
