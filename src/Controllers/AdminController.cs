@@ -48,8 +48,7 @@ namespace CAS.Controllers
         {
 
             Database1Entities3 db = new Database1Entities3();
-            User u = new User();
-            u = db.Users.First(x => x.Id == bp.User_ID);
+            User u = db.Users.First(x => x.Id == bp.User_ID);
             u.Username = bp.Username;
             u.Password = bp.Password;
             db.Entry(u).State = EntityState.Modified;
@@ -61,10 +60,8 @@ namespace CAS.Controllers
         public ActionResult DeleteBusinessUser(int id)
         {
             Database1Entities3 db = new Database1Entities3();
-            Business_Profile bp = new Business_Profile();
-            User u = new User();
-            bp = db.Business_Profile.First(x => x.Id == id);
-            u = db.Users.First(x => x.Id == bp.User_ID);
+            Business_Profile bp = db.Business_Profile.First(x => x.Id == id);
+            User u = db.Users.First(x => x.Id == bp.User_ID);
             db.Business_Profile.Remove(bp);
             db.SaveChanges();
             db.Users.Remove(u);
@@ -87,8 +84,7 @@ namespace CAS.Controllers
         {
 
             Database1Entities3 db = new Database1Entities3();
-            User u = new User();
-            u = db.Users.First(x => x.Id == pp.User_ID);
+            User u = db.Users.First(x => x.Id == pp.User_ID);
             u.Username = pp.Username;
             u.Password = pp.Password;
             db.Entry(u).State = EntityState.Modified;
@@ -100,10 +96,8 @@ namespace CAS.Controllers
         public ActionResult DeletePublicUser(int id)
         {
             Database1Entities3 db = new Database1Entities3();
-            Public_Profile pp = new Public_Profile();
-            User u = new User();
-            pp = db.Public_Profile.First(x => x.Id == id);
-            u = db.Users.First(x => x.Id == pp.User_ID);
+            Public_Profile pp = db.Public_Profile.First(x => x.Id == id);
+            User u = db.Users.First(x => x.Id == pp.User_ID);
             db.Public_Profile.Remove(pp);
             db.SaveChanges();
             db.Users.Remove(u);
@@ -119,8 +113,7 @@ namespace CAS.Controllers
         public ActionResult DeleteAd(int id)
         {
             Database1Entities3 db = new Database1Entities3();
-            Advertisement ad = new Advertisement();
-            ad = db.Advertisements.First(x => x.Id == id);
+            Advertisement ad = db.Advertisements.First(x => x.Id == id);
             db.Advertisements.Remove(ad);
             db.SaveChanges();
             return RedirectToAction("ViewAllFeeds");
@@ -128,14 +121,12 @@ namespace CAS.Controllers
 
         public ActionResult AccountSettings()
         {
-            var context = new Database1Entities3();
 
             return View();
         }
 
         public ActionResult AddCategory()
         {
-            var context = new Database1Entities3();
             
             return View();
         }
@@ -209,14 +200,9 @@ namespace CAS.Controllers
         public ActionResult DeleteSelectedCat(int id)
         {
             Database1Entities3 c = new Database1Entities3();
-            Sub_Category sub = new Sub_Category();
-
             int s = int.Parse(Request["subCat"]);
 
-            sub.Id = s;
-
-
-            var p = c.Sub_Category.First(m => m.Id.Equals(sub.Id) && m.Parent_Category_ID.Equals(id));
+            var p = c.Sub_Category.First(m => m.Id.Equals(s) && m.Parent_Category_ID.Equals(id));
 
             c.Sub_Category.Remove(p);
             c.SaveChanges();

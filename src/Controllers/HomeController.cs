@@ -37,10 +37,9 @@ namespace CAS.Controllers
         public ActionResult VerifyLogin()
         {
             Database1Entities3 DB = new Database1Entities3();
-            User ad = new User();
             String uName = Request["Username"];
             String pass = Request["Password"];
-            ad = DB.Users.Where(x => x.Username.Equals(uName) && x.Password.Equals(pass)).FirstOrDefault();
+            User ad = DB.Users.Where(x => x.Username.Equals(uName) && x.Password.Equals(pass)).FirstOrDefault();
             if (ad != null)
             {
                 if (ad.Roll == "User" || ad.Roll == "user")
@@ -81,8 +80,7 @@ namespace CAS.Controllers
         {
 
             ViewBag.abc = mem;
-            DateTime date = DateTime.Today;
-            ViewBag.date = date;
+            ViewBag.date = DateTime.Today;
             return View();
         }
 
@@ -173,8 +171,7 @@ namespace CAS.Controllers
         {
 
             ViewBag.abc = mem;
-            DateTime date = DateTime.Today;
-            ViewBag.date = date;
+            ViewBag.date = DateTime.Today;
             return View();
         }
 
