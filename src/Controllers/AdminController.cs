@@ -141,7 +141,7 @@ namespace CAS.Controllers
             
             String parent_name = Request["NewCategory"];
             
-            if (!parent_name.Equals("")) // adding a new cateogry
+            if (!parent_name.Equals("")) // adding a new category
             {
                 var subName = Request["NewSub"];
 

@@ -79,7 +79,7 @@ namespace CAS.Controllers
         public ActionResult Business_Profile_Reg(String mem)
         {
 
-            ViewBag.abc = mem;
+            ViewBag.membership = mem;
             ViewBag.date = DateTime.Today;
             return View();
         }
@@ -170,7 +170,7 @@ namespace CAS.Controllers
         public ActionResult Public_Profile_Reg(String mem)
         {
 
-            ViewBag.abc = mem;
+            ViewBag.membership = mem;
             ViewBag.date = DateTime.Today;
             return View();
         }
